@@ -1,0 +1,7 @@
+// Each name is a scene's name.
+public enum Scenes
+{
+    MainMenu,
+    LevelSelection,
+    Gameplay
+}
