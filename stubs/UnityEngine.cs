@@ -166,8 +166,10 @@ namespace UnityEngine
         public Vector3 localEulerAngles
         {
             get => angles;
-            set => angles = new Vector3((value.x % 360 + 360) % 360, (value.y % 360 + 360) % 360, (value.z % 360 + 360) % 360);
+            set => angles = new Vector3(Wrap(value.x), Wrap(value.y), Wrap(value.z));
         }
+
+        static float Wrap(float angle) => (angle % 360 + 360) % 360;
 
         public void SetParent(Transform value)
         {
