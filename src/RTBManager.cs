@@ -38,28 +38,31 @@ public class RTBManager
                 if (requestedAdType == RequestedAdType.InterstitialAd)
                 {
                     sceneList[sceneIndex].getRTBAdNetwork(sceneIndex, sceneID, requestedAdType, isFirstCall, userConsent);
-                    sceneList[sceneIndex].onGetRTBInterstitialSuccess += (adtype, index, NewScene, isFirstCallFromAPI) =>
-                    {
-                        CALogManager.Instance.Log("RTBNetworkResponseInterface OnFetchCompletedWithNewScene");
-                        ConsoliAds.Instance.replaceAndLoadRTBAdNetworkInSceneList(adtype, index, NewScene, isFirstCallFromAPI);
-                    };
+                    sceneList[sceneIndex].onGetRTBInterstitialSuccess -= OnFetchCompletedWithNewScene;
+                    sceneList[sceneIndex].onGetRTBInterstitialSuccess += OnFetchCompletedWithNewScene;
 
+                    sceneList[sceneIndex].onGetRTBInterstitialFail -= ConsoliAds.Instance.UpdateSceneFaildForRTB;
                     sceneList[sceneIndex].onGetRTBInterstitialFail += ConsoliAds.Instance.UpdateSceneFaildForRTB;
                 }
                 else
                 {
                     // Every ad type other than interstitial takes this rewarded video path.
                     sceneList[sceneIndex].getRTBAdNetwork(sceneIndex, sceneID, requestedAdType, isFirstCall, userConsent);
-                    sceneList[sceneIndex].onGetRTBRewardedVideoSuccess += (adtype, index, NewScene, isFirstCallFromAPI) =>
-                    {
-                        CALogManager.Instance.Log("RTBNetworkResponseInterface OnFetchCompletedWithNewScene");
-                        ConsoliAds.Instance.replaceAndLoadRTBAdNetworkInSceneList(adtype, index, NewScene, isFirstCallFromAPI);
-                    };
+                    sceneList[sceneIndex].onGetRTBRewardedVideoSuccess -= OnFetchCompletedWithNewScene;
+                    sceneList[sceneIndex].onGetRTBRewardedVideoSuccess += OnFetchCompletedWithNewScene;
 
+                    sceneList[sceneIndex].onGetRTBRewardedVideoFail -= ConsoliAds.Instance.UpdateSceneFaildForRTB;
                     sceneList[sceneIndex].onGetRTBRewardedVideoFail += ConsoliAds.Instance.UpdateSceneFaildForRTB;
                 }
                 break;
 
         }
+    }
+
+    // A tracker is asked again after each result, so its handlers are taken off before they are added.
+    void OnFetchCompletedWithNewScene(RequestedAdType adtype, int index, string NewScene, bool isFirstCallFromAPI)
+    {
+        CALogManager.Instance.Log("RTBNetworkResponseInterface OnFetchCompletedWithNewScene");
+        ConsoliAds.Instance.replaceAndLoadRTBAdNetworkInSceneList(adtype, index, NewScene, isFirstCallFromAPI);
     }
 }

@@ -49,6 +49,7 @@ public class StoneCollision : MonoBehaviour
         // The stone must stay in the layer 18 zone for 3.5 seconds, because OnTriggerExit cancels
         // this wait.
         yield return new WaitForSeconds(3.5f);
+        trigger = false;
         Debug.Log("Complete ho gya hai task");
         // The task only counts if the tag has become "StoneDone" by the end of the wait.
         if (gameObject.tag == "StoneDone")

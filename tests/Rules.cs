@@ -36,6 +36,11 @@ public class Rules : HostTest
         Assert.Equal(("Stone", true), (stones[1].gameObject.tag, stones[1].Icon.enabled));
         Play(2);
         Assert.Equal(0, GameManager.Instance.Objectives);
+
+        // stones[0] has stayed undone since its countdown ran out; done now, it counts.
+        stones[0].gameObject.tag = "StoneDone";
+        Host.Stay(stones[0], bed, 3.6f);
+        Assert.Equal(1, GameManager.Instance.Objectives);
     }
 
     [Fact]
@@ -72,6 +77,9 @@ public class Rules : HostTest
         manager.LoadAdNetworkFromAPI(0, 1, RequestedAdType.InterstitialAd, false, true);
         Engine.Frame();
         Assert.Single(Regex.Matches(Log.ToString(), "replaceAndLoad"));
+        manager.LoadAdNetworkFromAPI(0, 1, RequestedAdType.InterstitialAd, false, true);
+        Engine.Frame();
+        Assert.Equal(2, Regex.Matches(Log.ToString(), "replaceAndLoad").Count);
 
         RTBScene.Bid = null;
         manager.LoadAdNetworkFromAPI(0, 1, RequestedAdType.RewardedVideoAd, false, true);
