@@ -59,7 +59,7 @@ public class RTBManager
         }
     }
 
-    // A tracker is asked again after each result, so its handlers are taken off before they are added.
+    // A named handler, so that a tracker asked again can take it off before adding it.
     void OnFetchCompletedWithNewScene(RequestedAdType adtype, int index, string NewScene, bool isFirstCallFromAPI)
     {
         CALogManager.Instance.Log("RTBNetworkResponseInterface OnFetchCompletedWithNewScene");
