@@ -10,8 +10,6 @@ public class PromoFeature : MonoBehaviour {
     private string promoLink;
     private string promoName;
     public float repeatRate = 5f;
-
-    private int index;
     
     private void Start() {
         // Repeat is invoked by its string name, so renaming it stops rotation; repeatRate is read
