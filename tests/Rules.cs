@@ -61,7 +61,7 @@ public class Rules : HostTest
     [Fact]
     public void PromoNeverShowsTheSkippedGame()
     {
-        var promo = Jobs.Promo(0.02f);
+        var promo = Features.Promo(0.02f);
         var shown = Enumerable.Range(0, 60).Select(_ => { Engine.Frame(); return promo.promoIcon.sprite; }).ToList();
         Assert.DoesNotContain(promo.skippedGame, shown);
         Assert.Contains(promo.promoGames[1].Icon, shown);

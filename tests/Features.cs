@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class Jobs : HostTest
+public class Features : HostTest
 {
     [Fact]
     public void SlidersTurnJointsAndPlayTheSound()
